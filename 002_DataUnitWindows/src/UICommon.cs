@@ -1,0 +1,23 @@
+using System.Diagnostics;
+using System.IO;
+
+namespace DataUnit.Windows
+{
+    class UICommon
+    {
+        internal static void ShowExplorer(string path)
+        {
+            // A folder that does not exist is skipped with no message.
+            if (Directory.Exists(path))
+            {
+                string exeName = "explorer.exe";
+                // The quotes keep a path with spaces as one argument.
+                string exeArg = "/e,\"" + path + "\"";
+                Process p = new Process();
+                p.StartInfo.FileName = exeName;
+                p.StartInfo.Arguments = exeArg;
+                p.Start();
+            }
+        }
+    }
+}
