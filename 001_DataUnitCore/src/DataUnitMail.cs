@@ -239,12 +239,10 @@ namespace DataUnit.Core
       //SQL文をメールの本文に記載する
       if (_canAddSqlToBody)
       {
-        // The SQL is added only to the Body property. The alternate view below is built from the
-        // setting alone and leaves the SQL out.
         mess.Body = mess.Body + "\r\n" + sql;
       }
       //本文添付ファイルを作成
-      AlternateView alternateView = AlternateView.CreateAlternateViewFromString(_body, encoding, "text/plain");
+      AlternateView alternateView = AlternateView.CreateAlternateViewFromString(mess.Body, encoding, "text/plain");
       // iso-2022-jp is a 7-bit encoding, so the text view is sent without transfer encoding.
       alternateView.TransferEncoding = System.Net.Mime.TransferEncoding.SevenBit;
       mess.AlternateViews.Add(alternateView);

@@ -183,7 +183,7 @@ namespace DataUnit.Windows
             pgbExec.PositionMax = e.AllCount;
             pgbExec.Position = e.CurrentCount;
 
-            if (e.Kind == StatusKind.Result)
+            if (e.Kind == StatusKind.ExistData)
             {
                 _isDataExits = true;
             }
