@@ -13,7 +13,7 @@ psql_() { su postgres -c "cd / && psql -qtAc \"$1\""; }
 [ "$(psql_ "select 1 from pg_roles where rolname = 'dataunit'")" = 1 ] || psql_ "create role dataunit login password 'dataunit'"
 [ "$(psql_ "select 1 from pg_database where datname = 'dataunit'")" = 1 ] || psql_ "create database dataunit owner dataunit"
 
-mkdir -p .run/mail
+mkdir -p .run
 pgrep -f stubs/smtp_server.py >/dev/null || { nohup /usr/bin/python3 stubs/smtp_server.py 2525 dataunit secret .run/mail > .run/smtp.log 2>&1 & }
 install -d -o mail -g mail .run/pop3/home
 sed "s|@RUN@|$PWD/.run/pop3|" stubs/dovecot.conf > .run/pop3/dovecot.conf
