@@ -17,7 +17,8 @@ mkdir -p .run
 pgrep -f stubs/smtp_server.py >/dev/null || { nohup /usr/bin/python3 stubs/smtp_server.py 2525 dataunit secret .run/mail > .run/smtp.log 2>&1 & }
 install -d -o mail -g mail .run/pop3/home
 sed "s|@RUN@|$PWD/.run/pop3|" stubs/dovecot.conf > .run/pop3/dovecot.conf
-pgrep -x dovecot >/dev/null || dovecot -c .run/pop3/dovecot.conf
+service dovecot stop >/dev/null 2>&1 || true
+kill -0 "$(cat .run/pop3/base/master.pid 2>/dev/null)" 2>/dev/null || dovecot -c .run/pop3/dovecot.conf
 for port in 2525 110 5432; do
   for i in $(seq 100); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.1; done
 done
