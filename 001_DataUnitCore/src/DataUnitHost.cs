@@ -214,18 +214,22 @@ namespace DataUnit.Core
     private DataTable GetDataTable(DbConnection con, string sql)
     {
       //SQLを実行する処理
-      DbCommand sqlCom = GetFactory().CreateCommand();
-      sqlCom.Connection = con;
-      sqlCom.CommandText = sql;
-      //データを取得する処理
-      DbDataAdapter adap = GetFactory().CreateDataAdapter();
-      adap.SelectCommand = sqlCom;
+      using (DbCommand sqlCom = GetFactory().CreateCommand())
+      {
+        sqlCom.Connection = con;
+        sqlCom.CommandText = sql;
+        //データを取得する処理
+        using (DbDataAdapter adap = GetFactory().CreateDataAdapter())
+        {
+          adap.SelectCommand = sqlCom;
 
-      DataTable table = new DataTable();
-      // The command shares the one open connection, so Fill uses it and leaves it open for the
-      // next query.
-      adap.Fill(table);
-      return table;
+          DataTable table = new DataTable();
+          // The command shares the one open connection, so Fill uses it and leaves it open for the
+          // next query.
+          adap.Fill(table);
+          return table;
+        }
+      }
     }
 
     /// <summary>

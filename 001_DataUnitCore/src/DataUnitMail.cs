@@ -191,9 +191,8 @@ namespace DataUnit.Core
         {
           //SMTPサーバー認証
           smtp.Credentials = new NetworkCredential(_smtpUser, _smtpPassword);
-          // SSL is off even when credentials are sent, so the user name and password cross the
-          // SMTP connection unencrypted.
-          smtp.EnableSsl = false;
+          // The user name and password are sent only after STARTTLS has encrypted the connection.
+          smtp.EnableSsl = true;
         }
         else if (_authType == MailAuth.PopBefore)
         {
@@ -269,7 +268,7 @@ namespace DataUnit.Core
     /// <param name="mailString">メールアドレス（複数はカンマ、セミコロンかブランクで区切り）</param>
     private static void SetMailAddress(MailAddressCollection mailObjects, string mailString)
     {
-      string[] mailAddress = Regex.Split(mailString, ",|;|\\s");
+      string[] mailAddress = Regex.Split(mailString ?? "", ",|;|\\s");
       foreach (string s in mailAddress)
       {
         if (0 < s.Trim().Length)
@@ -284,43 +283,45 @@ namespace DataUnit.Core
     /// </summary>
     private void ConnectPopServer()
     {
-      // The client, the stream and the reader/writer are never disposed here, so the connection
-      // stays open until it is collected.
-      TcpClient popClient = new TcpClient();
-      //10秒のタイムアウト
-      popClient.ReceiveTimeout = 10000;
-      popClient.SendTimeout = 10000;
-      // Port 110 is fixed, the plain POP3 port. Only the server name comes from the settings.
-      popClient.Connect(_popServer, 110);
+      // Closing the client also closes its stream, so the reader and writer need no closing.
+      using (TcpClient popClient = new TcpClient())
+      {
+        //10秒のタイムアウト
+        popClient.ReceiveTimeout = 10000;
+        popClient.SendTimeout = 10000;
+        // Port 110 is fixed, the plain POP3 port. Only the server name comes from the settings.
+        popClient.Connect(_popServer, 110);
 
-      //ネットワークストリームを取得
-      StreamWriter popWriter = new StreamWriter(popClient.GetStream());
-      StreamReader popReader = new StreamReader(popClient.GetStream());
+        //ネットワークストリームを取得
+        StreamWriter popWriter = new StreamWriter(popClient.GetStream());
+        StreamReader popReader = new StreamReader(popClient.GetStream());
 
-      #region "ユーザ認証　サーバ接続"
-      //ユーザ名を指定
-      popWriter.WriteLine("USER " + _smtpUser);
-      popWriter.Flush();
-      // Each reply is only logged and never checked, so a rejected login does not stop the send.
-      // The server's greeting is never read, so each logged line is one reply behind the command.
-      _logger.Debug("POP-USERレスポンス:" + popReader.ReadLine());
+        #region "ユーザ認証　サーバ接続"
+        //接続時の挨拶を読む
+        _logger.Debug("POP-接続レスポンス:" + popReader.ReadLine());
+        //ユーザ名を指定
+        popWriter.WriteLine("USER " + _smtpUser);
+        popWriter.Flush();
+        // Each reply is only logged and never checked, so a rejected login does not stop the send.
+        _logger.Debug("POP-USERレスポンス:" + popReader.ReadLine());
 
 
-      //パスワードを指定
-      popWriter.WriteLine("PASS " + _smtpPassword);
-      popWriter.Flush();
-      _logger.Debug("POP-PASSレスポンス:" + popReader.ReadLine());
+        //パスワードを指定
+        popWriter.WriteLine("PASS " + _smtpPassword);
+        popWriter.Flush();
+        _logger.Debug("POP-PASSレスポンス:" + popReader.ReadLine());
 
-      //STATを発行、取得できる情報はないがPOPサーバ認証できるかのテスト
-      popWriter.WriteLine("STAT");
-      popWriter.Flush();
-      _logger.Debug("POP-STATレスポンス:" + popReader.ReadLine());
+        //STATを発行、取得できる情報はないがPOPサーバ認証できるかのテスト
+        popWriter.WriteLine("STAT");
+        popWriter.Flush();
+        _logger.Debug("POP-STATレスポンス:" + popReader.ReadLine());
 
-      //QUITを発行
-      popWriter.WriteLine("QUIT");
-      popWriter.Flush();
-      _logger.Debug("POP-QUITレスポンス:" + popReader.ReadLine());
-      #endregion
+        //QUITを発行
+        popWriter.WriteLine("QUIT");
+        popWriter.Flush();
+        _logger.Debug("POP-QUITレスポンス:" + popReader.ReadLine());
+        #endregion
+      }
     }
     #endregion
   }

@@ -13,10 +13,12 @@ namespace DataUnit.Windows
                 string exeName = "explorer.exe";
                 // The quotes keep a path with spaces as one argument.
                 string exeArg = "/e,\"" + path + "\"";
-                Process p = new Process();
-                p.StartInfo.FileName = exeName;
-                p.StartInfo.Arguments = exeArg;
-                p.Start();
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = exeName;
+                    p.StartInfo.Arguments = exeArg;
+                    p.Start();
+                }
             }
         }
     }

@@ -138,8 +138,8 @@ namespace DataUnit.Windows
 
                 ExecSQL();
 
-                //止めた解除
-                timExec.Enabled = true;
+                //止めた解除（実行中にタイマー解除されていたら止めたまま）
+                timExec.Enabled = _isWaiting;
             }
         }
 

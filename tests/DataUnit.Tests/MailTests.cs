@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using DataUnit.Core;
 using Xunit;
@@ -15,6 +17,7 @@ namespace DataUnit.Tests
     static readonly string Maildir = Path.Combine(TestSupport.Root(), ".run", "mail", "new");
     static readonly string PopLog = Path.Combine(TestSupport.Root(), ".run", "pop3", "log.txt");
 
+    /// <summary>Cc and Bcc stay unset, as in a settings file without them.</summary>
     static Config MailConfig(MailAuth auth, string password)
     {
       Config config = TestSupport.NewConfig("items.sql", TestSupport.ItemsSql, "names.sql", NamesSql);
@@ -28,8 +31,6 @@ namespace DataUnit.Tests
       mail.PopServer = "localhost";
       mail.From = "dataunit@localhost";
       mail.To = "to1@localhost,to2@localhost";
-      mail.Cc = "cc1@localhost; cc2@localhost";
-      mail.Bcc = "bcc1@localhost bcc2@localhost";
       mail.Title = "データ確認：";
       mail.Body = "本文です。";
       mail.IsFileNameAddToTitle = true;
@@ -58,6 +59,8 @@ namespace DataUnit.Tests
     public void EachCsvGoesToEveryRecipientWithTheSqlInTheTextView()
     {
       Config config = MailConfig(MailAuth.None, "");
+      config.MailConfig.Cc = "cc1@localhost; cc2@localhost";
+      config.MailConfig.Bcc = "bcc1@localhost bcc2@localhost";
       Dictionary<string, string> mails = Run(config, new List<StatusKind>());
 
       Assert.Equal(2, mails.Count);
@@ -74,11 +77,14 @@ namespace DataUnit.Tests
       }
     }
 
+    /// <summary>The server offers AUTH only after STARTTLS, with the certificate that .ci/run made for it.</summary>
     [Theory]
     [InlineData("secret", true)]
     [InlineData("wrong", false)]
-    public void SmtpAuthLogsInWithTheUserAndPassword(string password, bool delivered)
+    public void SmtpAuthLogsInOverTlsWithTheUserAndPassword(string password, bool delivered)
     {
+      string certificate = new X509Certificate(Path.Combine(TestSupport.Root(), ".run", "smtp.crt")).GetCertHashString();
+      ServicePointManager.ServerCertificateValidationCallback = (sender, cert, chain, errors) => cert.GetCertHashString() == certificate;
       Config config = MailConfig(MailAuth.Smtp, password);
       List<StatusKind> kinds = new List<StatusKind>();
       if (delivered)

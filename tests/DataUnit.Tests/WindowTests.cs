@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DataUnit.Core;
@@ -81,7 +82,14 @@ namespace DataUnit.Tests
         Assert.True(form.Visible);
         Assert.Contains("タイマーを解除してから画面を閉じてください。", Find<RichTextBox>(form, "rtxResult").Text);
 
-        wait.PerformClick();
+        // Released while a timer run handles events between scripts: the timer stays off.
+        const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(frmSql).GetField("_nextExecTime", field).SetValue(form, DateTime.MinValue);
+        System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)typeof(frmSql).GetField("timExec", field).GetValue(form);
+        form.BeginInvoke((Action)wait.PerformClick);
+        typeof(System.Windows.Forms.Timer).GetMethod("OnTick", field).Invoke(timer, new object[] { EventArgs.Empty });
+        Assert.Contains("チェックを完了しました。", Find<RichTextBox>(form, "rtxResult").Text);
+        Assert.False(timer.Enabled);
         Assert.False(next.Visible);
         Assert.All(locked, c => Assert.True(c.Enabled));
         form.Close();
