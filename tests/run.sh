@@ -22,7 +22,6 @@ while pgrep -f stubs/smtp_server.py >/dev/null; do sleep 0.2; done
 nohup /usr/bin/python3 stubs/smtp_server.py 2525 dataunit secret .run/mail .run/smtp.crt .run/smtp.key > .run/smtp.log 2>&1 &
 install -d -o mail -g mail .run/pop3/home
 sed "s|@RUN@|$PWD/.run/pop3|" stubs/dovecot.conf > .run/pop3/dovecot.conf
-service dovecot stop >/dev/null 2>&1 || true
 pkill -x dovecot || true
 while pgrep -x dovecot >/dev/null; do sleep 0.2; done
 dovecot -c .run/pop3/dovecot.conf
