@@ -50,22 +50,19 @@ namespace DataUnit.Windows
             switch (cmbUnit.SelectedIndex)
             {
                 case 0:
-                    // One tick is 100 ns, so 60 * 1000 * 10000 ticks make a minute; nudSapn allows
-                    // 1 to 1000, so 1000 days is 864,000,000,000,000 ticks and fits in a long.
-                    ticks = Convert.ToInt64(nudSapn.Value) * 60 * 1000 * 10000;
+                    ticks = Convert.ToInt64(nudSapn.Value) * TimeSpan.TicksPerMinute;
                     break;
                 case 1:
-                    ticks = Convert.ToInt64(nudSapn.Value) * 60 * 60 * 1000 * 10000;
+                    ticks = Convert.ToInt64(nudSapn.Value) * TimeSpan.TicksPerHour;
                     break;
                 case 2:
-                    ticks = Convert.ToInt64(nudSapn.Value) * 24 * 60 * 60 * 1000 * 10000;
+                    ticks = Convert.ToInt64(nudSapn.Value) * TimeSpan.TicksPerDay;
                     break;
             }
 
-            TimeSpan addSpan = new TimeSpan(ticks);
             // The base time has its seconds cut off, so 10 minutes set at 12:03:47 gives 12:13:00
             // and the label shows the exact time of the run.
-            _nextExecTime = GetNowDateTime().Add(addSpan);
+            _nextExecTime = GetNowDateTime().Add(new TimeSpan(ticks));
 
             this.lblNext.Text = string.Format("次回実行時刻：{0:yyyy/MM/dd HH:mm}", _nextExecTime);
             this.lblNext.Visible = true;
@@ -212,15 +209,10 @@ namespace DataUnit.Windows
         private DateTime GetNowDateTime()
         {
             DateTime now = DateTime.Now;
-            int year = now.Year;
-            int month = now.Month;
-            int day = now.Day;
-            int hour = now.Hour;
-            int minute = now.Minute;
 
             // Dropping seconds and anything smaller lets SetNextExecTime and timExec_Tick compare
             // whole minutes.
-            return new DateTime(year, month, day, hour, minute, 0);
+            return new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
         }
 
         private void frmTimer_FormClosing(object sender, FormClosingEventArgs e)
