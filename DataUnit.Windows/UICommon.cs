@@ -10,13 +10,11 @@ namespace DataUnit.Windows
             // A folder that does not exist is skipped with no message.
             if (Directory.Exists(path))
             {
-                string exeName = "explorer.exe";
-                // The quotes keep a path with spaces as one argument.
-                string exeArg = "/e,\"" + path + "\"";
                 using (Process p = new Process())
                 {
-                    p.StartInfo.FileName = exeName;
-                    p.StartInfo.Arguments = exeArg;
+                    p.StartInfo.FileName = "explorer.exe";
+                    // The quotes keep a path with spaces as one argument.
+                    p.StartInfo.Arguments = "/e,\"" + path + "\"";
                     p.Start();
                 }
             }
