@@ -362,7 +362,7 @@ namespace DataUnit.Windows
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "DataUnit";
             this.Load += new System.EventHandler(this.frmSql_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmTimer_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmSql_FormClosing);
             this.Resize += new System.EventHandler(this.frmSql_Resize);
             this.grpTimer.ResumeLayout(false);
             this.grpTimer.PerformLayout();

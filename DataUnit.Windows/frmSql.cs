@@ -215,7 +215,7 @@ namespace DataUnit.Windows
             return new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
         }
 
-        private void frmTimer_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmSql_FormClosing(object sender, FormClosingEventArgs e)
         {
             // btnClose is disabled only while waiting or during a manual run, so its state tells
             // whether closing is allowed.
