@@ -285,10 +285,10 @@ namespace DataUnit.Core
     {
       using (FileStream fs = new FileStream(_configPath, FileMode.Open))
       {
-        XmlSerializer serializ = new XmlSerializer(typeof(Config));
+        XmlSerializer serializer = new XmlSerializer(typeof(Config));
         // The loaded object replaces the current settings entirely. Any Config passed to the
         // constructor is dropped.
-        _config = (Config)serializ.Deserialize(fs);
+        _config = (Config)serializer.Deserialize(fs);
       }
     }
 
@@ -301,8 +301,8 @@ namespace DataUnit.Core
       // settings file incomplete.
       using (FileStream fs = new FileStream(_configPath, FileMode.Create))
       {
-        XmlSerializer serializ = new XmlSerializer(typeof(Config));
-        serializ.Serialize(fs, _config);
+        XmlSerializer serializer = new XmlSerializer(typeof(Config));
+        serializer.Serialize(fs, _config);
       }
 
     }

@@ -199,7 +199,7 @@ namespace DataUnit.Core
           //POP before SMTP認証
           ConnectPopServer();
         }
-        using (MailMessage mess = CreateMailMassage(attachFilePath, fileName, sql))
+        using (MailMessage mess = CreateMailMessage(attachFilePath, fileName, sql))
         {
           smtp.Send(mess);
         }
@@ -217,7 +217,7 @@ namespace DataUnit.Core
     /// <param name="attachFilePath">添付ファイルのパス</param>
     /// <param name="fileName">添付ファイル名</param>
     /// <param name="sql">ファイルに対応するSQL文</param>
-    private MailMessage CreateMailMassage(string attachFilePath, string fileName, string sql)
+    private MailMessage CreateMailMessage(string attachFilePath, string fileName, string sql)
     {
       //MailMessageのインスタンスを作成
       MailMessage mess = new MailMessage();

@@ -11,7 +11,7 @@ namespace DataUnit.Windows
         private Label lblNext;
         private GroupBox grpTimer;
         private Label lblSpan;
-        private NumericUpDown nudSapn;
+        private NumericUpDown nudSpan;
         private ComboBox cmbUnit;
         private ImageList imgList;
         private Timer timExec;
@@ -60,7 +60,7 @@ namespace DataUnit.Windows
             this.label1 = new System.Windows.Forms.Label();
             this.lblExplain = new System.Windows.Forms.Label();
             this.lblSpan = new System.Windows.Forms.Label();
-            this.nudSapn = new System.Windows.Forms.NumericUpDown();
+            this.nudSpan = new System.Windows.Forms.NumericUpDown();
             this.cmbUnit = new System.Windows.Forms.ComboBox();
             this.timExec = new System.Windows.Forms.Timer(this.components);
             this.btnClose = new System.Windows.Forms.Button();
@@ -77,7 +77,7 @@ namespace DataUnit.Windows
             this.notifyIconTray = new System.Windows.Forms.NotifyIcon(this.components);
             this.grpTimer.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picLock)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.nudSapn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.nudSpan)).BeginInit();
             this.grpDir.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -117,7 +117,7 @@ namespace DataUnit.Windows
             this.grpTimer.Controls.Add(this.label1);
             this.grpTimer.Controls.Add(this.lblExplain);
             this.grpTimer.Controls.Add(this.lblSpan);
-            this.grpTimer.Controls.Add(this.nudSapn);
+            this.grpTimer.Controls.Add(this.nudSpan);
             this.grpTimer.Controls.Add(this.cmbUnit);
             this.grpTimer.Location = new System.Drawing.Point(5, 124);
             this.grpTimer.Name = "grpTimer";
@@ -167,23 +167,23 @@ namespace DataUnit.Windows
             this.lblSpan.TabIndex = 2;
             this.lblSpan.Text = "間隔でSQLを実行";
             // 
-            // nudSapn
+            // nudSpan
             // 
-            this.nudSapn.Location = new System.Drawing.Point(8, 17);
-            this.nudSapn.Maximum = new decimal(new int[] {
+            this.nudSpan.Location = new System.Drawing.Point(8, 17);
+            this.nudSpan.Maximum = new decimal(new int[] {
             1000,
             0,
             0,
             0});
-            this.nudSapn.Minimum = new decimal(new int[] {
+            this.nudSpan.Minimum = new decimal(new int[] {
             1,
             0,
             0,
             0});
-            this.nudSapn.Name = "nudSapn";
-            this.nudSapn.Size = new System.Drawing.Size(66, 19);
-            this.nudSapn.TabIndex = 0;
-            this.nudSapn.Value = new decimal(new int[] {
+            this.nudSpan.Name = "nudSpan";
+            this.nudSpan.Size = new System.Drawing.Size(66, 19);
+            this.nudSpan.TabIndex = 0;
+            this.nudSpan.Value = new decimal(new int[] {
             10,
             0,
             0,
@@ -367,7 +367,7 @@ namespace DataUnit.Windows
             this.grpTimer.ResumeLayout(false);
             this.grpTimer.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picLock)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.nudSapn)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.nudSpan)).EndInit();
             this.grpDir.ResumeLayout(false);
             this.grpDir.PerformLayout();
             this.ResumeLayout(false);

@@ -13,7 +13,7 @@ namespace DataUnit.Windows
         private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private bool _isWaiting;
-        private bool _isDataExits;
+        private bool _isDataExists;
         private Config _config;
         private DateTime _nextExecTime;  //次に起動する際の時刻
         private DateTime _StartTime;   //処理開始時刻
@@ -50,13 +50,13 @@ namespace DataUnit.Windows
             switch (cmbUnit.SelectedIndex)
             {
                 case 0:
-                    ticks = Convert.ToInt64(nudSapn.Value) * TimeSpan.TicksPerMinute;
+                    ticks = Convert.ToInt64(nudSpan.Value) * TimeSpan.TicksPerMinute;
                     break;
                 case 1:
-                    ticks = Convert.ToInt64(nudSapn.Value) * TimeSpan.TicksPerHour;
+                    ticks = Convert.ToInt64(nudSpan.Value) * TimeSpan.TicksPerHour;
                     break;
                 case 2:
-                    ticks = Convert.ToInt64(nudSapn.Value) * TimeSpan.TicksPerDay;
+                    ticks = Convert.ToInt64(nudSpan.Value) * TimeSpan.TicksPerDay;
                     break;
             }
 
@@ -114,7 +114,7 @@ namespace DataUnit.Windows
             // seconds after _nextExecTime.
             timExec.Enabled = _isWaiting;
             cmbUnit.Enabled = !_isWaiting;
-            nudSapn.Enabled = !_isWaiting;
+            nudSpan.Enabled = !_isWaiting;
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace DataUnit.Windows
             {
                 _StartTime = DateTime.Now;
                 // Cleared on every run so the yellow bar shows only what this run found.
-                _isDataExits = false;
+                _isDataExists = false;
                 Host host = new Host(_config);
 
                 _logger.Info(string.Format("「{0}」フォルダのSQLを実行します。", host.Config.SqlPath));
@@ -156,7 +156,7 @@ namespace DataUnit.Windows
 
                 // Yellow means a script returned data, lime means none did; red is set only when
                 // an exception is caught.
-                pgbExec.ColorBarBorder = _isDataExits ? Color.Yellow : Color.Lime;
+                pgbExec.ColorBarBorder = _isDataExists ? Color.Yellow : Color.Lime;
             }
             catch (Exception ex)
             {
@@ -182,7 +182,7 @@ namespace DataUnit.Windows
 
             if (e.Kind == StatusKind.ExistData)
             {
-                _isDataExits = true;
+                _isDataExists = true;
             }
 
             this.Text = GetExecTitle(e.CurrentCount, e.AllCount);

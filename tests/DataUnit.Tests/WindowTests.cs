@@ -71,7 +71,7 @@ namespace DataUnit.Tests
       {
         Button wait = Find<Button>(form, "btnWait");
         Label next = Find<Label>(form, "lblNext");
-        Control[] locked = { Find<Button>(form, "btnSQL"), Find<Button>(form, "btnClose"), Find<NumericUpDown>(form, "nudSapn"), Find<ComboBox>(form, "cmbUnit") };
+        Control[] locked = { Find<Button>(form, "btnSQL"), Find<Button>(form, "btnClose"), Find<NumericUpDown>(form, "nudSpan"), Find<ComboBox>(form, "cmbUnit") };
         DateTime before = DateTime.Now;
         wait.PerformClick();
 
