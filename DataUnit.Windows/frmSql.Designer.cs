@@ -17,7 +17,7 @@ namespace DataUnit.Windows
         private Timer timExec;
         private Button btnClose;
         private Label lblExplain;
-        private Label label1;
+        private Label lblExplainConsole;
         private Button btnSQL;
         private Button btnWait;
         private GroupBox grpDir;
@@ -57,7 +57,7 @@ namespace DataUnit.Windows
             this.lblNext = new System.Windows.Forms.Label();
             this.grpTimer = new System.Windows.Forms.GroupBox();
             this.picLock = new System.Windows.Forms.PictureBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblExplainConsole = new System.Windows.Forms.Label();
             this.lblExplain = new System.Windows.Forms.Label();
             this.lblSpan = new System.Windows.Forms.Label();
             this.nudSpan = new System.Windows.Forms.NumericUpDown();
@@ -114,7 +114,7 @@ namespace DataUnit.Windows
             // grpTimer
             // 
             this.grpTimer.Controls.Add(this.picLock);
-            this.grpTimer.Controls.Add(this.label1);
+            this.grpTimer.Controls.Add(this.lblExplainConsole);
             this.grpTimer.Controls.Add(this.lblExplain);
             this.grpTimer.Controls.Add(this.lblSpan);
             this.grpTimer.Controls.Add(this.nudSpan);
@@ -136,16 +136,16 @@ namespace DataUnit.Windows
             this.picLock.TabStop = false;
             this.picLock.Visible = false;
             // 
-            // label1
+            // lblExplainConsole
             // 
-            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.lblExplainConsole.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(7, 60);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(415, 12);
-            this.label1.TabIndex = 4;
-            this.label1.Text = "その場合は、コンソール用アプリケーション「DataUnit.Console.exe」を呼び出してください。";
+            this.lblExplainConsole.AutoSize = true;
+            this.lblExplainConsole.Location = new System.Drawing.Point(7, 60);
+            this.lblExplainConsole.Name = "lblExplainConsole";
+            this.lblExplainConsole.Size = new System.Drawing.Size(415, 12);
+            this.lblExplainConsole.TabIndex = 4;
+            this.lblExplainConsole.Text = "その場合は、コンソール用アプリケーション「DataUnit.Console.exe」を呼び出してください。";
             // 
             // lblExplain
             // 
